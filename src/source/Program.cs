@@ -1,0 +1,43 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+using System.Reflection;
+
+namespace enMPacket
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Assembly thisapp = System.Reflection.Assembly.GetExecutingAssembly();
+
+            string c_exename = System.IO.Path.GetDirectoryName(thisapp.Location) +
+                               "\\" +
+                               System.IO.Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath) +
+                               ".config";
+            string cmdline = System.Environment.CommandLine;
+
+            bool OnlyFile = ((cmdline.Contains("FILE=")) && (cmdline.Contains("ID=")) && File.Exists(c_exename));
+
+            if (OnlyFile)
+            {
+                FileStream cfile = new FileStream(c_exename, FileMode.Open);
+                StreamReader sr = new StreamReader(cfile);
+                string str = sr.ReadLine();
+                sr.Close();
+
+                MagickPacket.Send(MagickPacket.Parse(str));
+            }
+            else
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                Application.Run(new Form1());
+            }
+        }
+    }
+}
