@@ -28,7 +28,7 @@ namespace enMPacket
                 Array.Copy(MacAddr, 0, udpPacket, 6 + i * 6, 6);
 
             // Open a socket and set its properties.
-            IPEndPoint ipep = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 7);
+            IPEndPoint ipep = new IPEndPoint(IPAddress.Parse(Environment.GetEnvironmentVariable("MPACKET_ADDRESS") ?? "255.255.255.255"), 7);
             Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
 
