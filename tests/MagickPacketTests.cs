@@ -76,6 +76,7 @@ namespace enMPacket.Tests
         {
             Assert.Equal(new byte[6], MagickPacket.Parse("00:03"));
             Assert.Equal(new byte[6], MagickPacket.Parse("zz:03:8f:12:0f:2f"));
+            Assert.Equal(new byte[6], MagickPacket.Parse(null));
             Assert.False(MagickPacket.Send(new byte[5]));
         }
     }

@@ -54,7 +54,7 @@ namespace enMPacket
             try
             {
                 for( i = 0; i < 6; i++ )
-                    macBytes[i] = Convert.ToByte(MacStr.Substring(i * 3, 2), 16);
+                    macBytes[i] = Convert.ToByte((MacStr ?? "").Substring(i * 3, 2), 16);
             }
             catch (FormatException)
             {

@@ -25,7 +25,7 @@ namespace enMPacket
 
             if (OnlyFile)
             {
-                FileStream cfile = new FileStream(c_exename, FileMode.Open);
+                FileStream cfile = new FileStream(c_exename, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(cfile);
                 string str = sr.ReadLine();
                 sr.Close();
