@@ -15,17 +15,17 @@ namespace enMPacket
         {
             Assembly thisapp = System.Reflection.Assembly.GetExecutingAssembly();
 
-            string c_exename = System.IO.Path.GetDirectoryName(thisapp.Location) +
+            string cfilepath = System.IO.Path.GetDirectoryName(thisapp.Location) +
                                "\\" +
                                System.IO.Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath) +
                                ".config";
             string cmdline = System.Environment.CommandLine;
 
-            bool OnlyFile = ((cmdline.Contains("FILE=")) && (cmdline.Contains("ID=")) && File.Exists(c_exename));
+            bool OnlyFile = ((cmdline.Contains("FILE=")) && (cmdline.Contains("ID=")) && File.Exists(cfilepath));
 
             if (OnlyFile)
             {
-                FileStream cfile = new FileStream(c_exename, FileMode.Open, FileAccess.Read);
+                FileStream cfile = new FileStream(cfilepath, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(cfile);
                 string str = sr.ReadLine();
                 sr.Close();
