@@ -15,7 +15,7 @@ namespace enMPacket
         {
             //header - 6 bytes of 0xff
             byte[] udpPacket = new byte[0x66];
-            int i, j;
+            int i;
 
             if (MacAddr.Length != 6)
                 return false;
