@@ -13,13 +13,13 @@ namespace enMPacket
         [STAThread]
         static void Main()
         {
-            Assembly thisapp = System.Reflection.Assembly.GetExecutingAssembly();
+            Assembly thisapp = Assembly.GetExecutingAssembly();
 
-            string cfilepath = System.IO.Path.GetDirectoryName(thisapp.Location) +
+            string cfilepath = Path.GetDirectoryName(thisapp.Location) +
                                "\\" +
-                               System.IO.Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath) +
+                               Path.GetFileNameWithoutExtension(Application.ExecutablePath) +
                                ".config";
-            string cmdline = System.Environment.CommandLine;
+            string cmdline = Environment.CommandLine;
 
             bool OnlyFile = ((cmdline.Contains("FILE=")) && (cmdline.Contains("ID=")) && File.Exists(cfilepath));
 
